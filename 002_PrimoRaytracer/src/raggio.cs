@@ -1,5 +1,7 @@
 namespace PrimoRaytracer
 {
+    using vettore = Raytracer2.Vector;
+
     public class raggio
     {
         public vettore inizio, fine;
