@@ -122,7 +122,7 @@ namespace Raytracer2
 			// These replace the object and light lists passed to the constructor.
 			listaLuci = new Light[1];
 			listaLuci[0] = new Light(-50,-100,0,0.9f); 
-			listaOggetti = Xloader.loadModel("C:\\Users\\SampleUser\\Desktop\\cubo.x");
+			listaOggetti = Xloader.loadModel(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "cubo.x"));
 		}
 		private void button1_Click(object sender, System.EventArgs e)
 		{

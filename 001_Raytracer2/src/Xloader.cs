@@ -14,6 +14,7 @@ namespace Raytracer2
         private static string text1 = "";
         private static string text2 = "";
         private static Polygon3D[] listafacce;
+        private static System.Globalization.CultureInfo cultura = new System.Globalization.CultureInfo("it-IT");
         public static Object3D[] loadModel(string fileName)
         {
             // A missing file shows a message and returns null.
@@ -22,6 +23,7 @@ namespace Raytracer2
                 MessageBox.Show("XParserDLL-Constructor:Il file specificato non esiste!");
                 return null;
             }
+            text2 = "";
             StreamReader r1 = new StreamReader(fileName);
             text1 = r1.ReadToEnd();
             StringReader r2 = new StringReader(text1);
@@ -77,8 +79,8 @@ namespace Raytracer2
             return listafacce;
         }
         /// <summary>
-        /// Splits "x;y;z;," into three lines and turns '.' into ','. float.Parse then relies on a
-        /// culture with a comma decimal separator, e.g. "1.5;0;2;," gives 1,5 / 0 / 2.
+        /// Splits "x;y;z;," into three lines and turns '.' into ','. float.Parse reads them with a
+        /// comma-decimal culture on every machine, e.g. "1.5;0;2;," gives 1,5 / 0 / 2.
         /// </summary>
         private static Vector leggiriga(string riga)
         {
@@ -99,9 +101,9 @@ namespace Raytracer2
                 }
             }
             StringReader r3 = new StringReader(riga2);
-            float v1 = float.Parse(r3.ReadLine());
-            float v2 = float.Parse(r3.ReadLine());
-            float v3 = float.Parse(r3.ReadLine());
+            float v1 = float.Parse(r3.ReadLine(), cultura);
+            float v2 = float.Parse(r3.ReadLine(), cultura);
+            float v3 = float.Parse(r3.ReadLine(), cultura);
             return new Vector(v1, v2, v3);
         }
 
