@@ -1,5 +1,9 @@
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Raytracer2;
 using Color = System.Drawing.Color;
@@ -38,5 +42,40 @@ public class RenderTests
         Assert.True(front > side && side > bottom && bottom > 0, front + " " + side + " " + bottom);
         Assert.Equal(Color.Black.ToArgb(), screen.GetPixel(15, 60).ToArgb());
         Assert.Equal(Color.Black.ToArgb(), screen.GetPixel(225, 60).ToArgb());
+    }
+
+    [Fact]
+    public void ToolbarButtonSavesTheRenderAsShownAndCancelWritesNothing()
+    {
+        Form1 form;
+        var screen = RenderCubo(out form);
+        string saved = Path.Combine(Path.GetTempPath(), "render-" + Guid.NewGuid() + ".png");
+        string cancelled = Path.ChangeExtension(saved, ".cancel.png");
+        ClickSave(form, saved, f => f.AcceptButton);
+        ClickSave(form, cancelled, f => f.CancelButton);
+        form.Close();
+        Assert.False(File.Exists(cancelled));
+        using (var png = new Bitmap(saved))
+        {
+            Assert.Equal(ImageFormat.Png, png.RawFormat);
+            foreach (var p in new[] { new Point(90, 100), new Point(165, 90), new Point(120, 150), new Point(15, 60) })
+            {
+                Assert.Equal(screen.GetPixel(p.X, p.Y).ToArgb(), png.GetPixel(p.X, p.Y).ToArgb());
+            }
+        }
+        File.Delete(saved);
+    }
+
+    // Clicks the toolbar's button, types the file name into the dialog and presses a button.
+    static void ClickSave(Form1 form, string fileName, Func<Form, IButtonControl> button)
+    {
+        Dialogs.OnNext(f =>
+        {
+            f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
+            button(f).PerformClick();
+        });
+        var toolBar = (ToolBar)form.Controls[0];
+        typeof(Form1).GetMethod("toolBar1_ButtonClick", BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(form, new object[] { toolBar, new ToolBarButtonClickEventArgs(toolBar.Buttons[0]) });
     }
 }

@@ -26,18 +26,11 @@ public class XloaderTests
     public void MissingFileGivesNullAfterItsMessage()
     {
         bool messageShown = false;
-        var timer = new Timer { Interval = 200 };
-        timer.Tick += (s, e) =>
+        Dialogs.OnNext(f =>
         {
-            foreach (Form f in Application.OpenForms)
-            {
-                timer.Dispose();
-                messageShown = f.Modal;
-                f.Close();
-                return;
-            }
-        };
-        timer.Start();
+            messageShown = true;
+            f.Close();
+        });
         Assert.Null(Xloader.loadModel(Path.Combine(Path.GetTempPath(), "missing.x")));
         Assert.True(messageShown);
     }

@@ -26,6 +26,7 @@ namespace Raytracer2
         private System.Windows.Forms.ToolBarButton toolBarButton1;
         private System.Windows.Forms.ImageList imageList1;
         private System.Windows.Forms.SaveFileDialog saveFileDialog1;
+        private Bitmap Renderimage;
 
         //COSTRUTTORE DEL FORM PRINCIPALE
 		public Form1(int AASamples,Object3D[] listaogg,Light[] listaluci )
@@ -178,7 +179,7 @@ namespace Raytracer2
 			Object3D Corr =null; //Corr = oggetto corrente
 			int startx=0;
 			int starty=0;
-			Bitmap Renderimage = new System.Drawing.Bitmap(this.Width+10,this.Height+10);
+			Renderimage = new System.Drawing.Bitmap(this.Width+10,this.Height+10);
 			for(int y=starty;y<this.Height;y++)
 			{
 				for(int x=startx;x<=this.Width;x++)
@@ -227,6 +228,7 @@ namespace Raytracer2
 					color /=( 4*AASamples*AASamples+4*AASamples+1 );
 					solidbrush = new SolidBrush(color.ToColorWinForms());
 					e.Graphics.FillRectangle(solidbrush,x,y,1,1);
+					Renderimage.SetPixel(x,y,solidbrush.Color);
 
 				}
 			}
@@ -254,7 +256,10 @@ namespace Raytracer2
         {
             if (e.Button == toolBar1.Buttons[0])
             {
-                saveFileDialog1.ShowDialog();
+                if (saveFileDialog1.ShowDialog() == DialogResult.OK)
+                {
+                    Renderimage.Save(saveFileDialog1.FileName);
+                }
             }
         }
     }
