@@ -1,3 +1,5 @@
+using System.Drawing;
+using System.IO;
 using Raytracer2;
 using Xunit;
 
@@ -22,8 +24,18 @@ public class IntersectionTests
         Assert.False(sphere.IntersectionTest(new Vector(5, 0, 0), AlongZ).DoesIntersect);
         Assert.False(sphere.IntersectionTest(Origin, new Vector(0, 0, -1)).DoesIntersect);
 
+        // From inside, the root ahead of the ray.
+        AssertHit(sphere.IntersectionTest(new Vector(0, 0, 10), AlongZ), sphere, 12, 1);
+
         sphere.Material.Inversenormals = true;
         AssertHit(sphere.IntersectionTest(Origin, AlongZ), sphere, 12, -1);
+
+        // A textured sphere hit at its far pole, where v comes out just above 1.
+        var textured = new Material { texturePath = Path.GetTempFileName() };
+        new Bitmap(4, 4).Save(textured.texturePath);
+        var globe = new Sphere(0, 0, 10, 2, textured);
+        File.Delete(textured.texturePath);
+        AssertHit(globe.IntersectionTest(new Vector(0, 0, 20), new Vector(0, 0, -1)), globe, 12, 1);
     }
 
     [Fact]

@@ -24,6 +24,11 @@ public class RenderTests
         {
             Application.DoEvents();
         }
+        return Shown(form);
+    }
+
+    static Bitmap Shown(Form1 form)
+    {
         var screen = new Bitmap(form.Width, form.Height);
         using (var g = Graphics.FromImage(screen))
         {
@@ -37,7 +42,11 @@ public class RenderTests
     {
         Form1 form;
         var screen = RenderCubo(out form);
+        // Painted again once the render is over, as when the window is uncovered, it still shows it.
+        form.Refresh();
+        var again = Shown(form);
         form.Close();
+        Assert.Equal(screen.GetPixel(90, 100).ToArgb(), again.GetPixel(90, 100).ToArgb());
         int front = screen.GetPixel(90, 100).R, side = screen.GetPixel(165, 90).R, bottom = screen.GetPixel(120, 150).R;
         Assert.True(front > side && side > bottom && bottom > 0, front + " " + side + " " + bottom);
         Assert.Equal(Color.Black.ToArgb(), screen.GetPixel(15, 60).ToArgb());

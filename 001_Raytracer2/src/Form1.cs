@@ -133,7 +133,8 @@ namespace Raytracer2
        
         /// <summary>
         /// The checkerboard is painted on every Paint. Rendering runs only when redraw is set, and
-        /// the flag is cleared first so a Paint raised from DoEvents returns early.
+        /// the flag is cleared first so a Paint raised from DoEvents returns early, after drawing
+        /// what has been rendered so far.
         /// </summary>
         private void Form1_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
@@ -156,6 +157,10 @@ namespace Raytracer2
 				}
 			if (!this.redraw)
 			{
+				if (Renderimage != null)
+				{
+					e.Graphics.DrawImage(Renderimage, 0, 0);
+				}
 				return;
 			}
 			
@@ -229,6 +234,7 @@ namespace Raytracer2
 					solidbrush = new SolidBrush(color.ToColorWinForms());
 					e.Graphics.FillRectangle(solidbrush,x,y,1,1);
 					Renderimage.SetPixel(x,y,solidbrush.Color);
+					solidbrush.Dispose();
 
 				}
 			}
@@ -239,9 +245,8 @@ namespace Raytracer2
 
 		private void timer1_Tick(object sender, System.EventArgs e)
 		{
-			// Integer arithmetic that counts samples against pixels. With AASamples = 1 the figure
-			// can reach 900.
-			float percentage =this.totaleraggi*100/totrays;
+			// Integer arithmetic that counts samples against the (2A+1)² samples of every pixel.
+			float percentage =this.totaleraggi*100/(totrays*( 4*AASamples*AASamples+4*AASamples+1 ));
             this.rays = 0;
 			this.Text=percentage.ToString()+"%";
 

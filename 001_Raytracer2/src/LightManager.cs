@@ -157,7 +157,7 @@ namespace Raytracer2
                     if (cAll != info.Corrente)
                     {
                         tmp = cAll.IntersectionTest(info.Posizione, RiflVect);
-                        if (tmp.DoesIntersect && tmp.Posizione.norma() < distCorr.norma())
+                        if (tmp.DoesIntersect && Vector.Distanza(info.Posizione, tmp.Posizione) < Vector.Distanza(info.Posizione, distCorr))
                         {
                             distCorr = tmp.Posizione;
                             NearestRefraction.Corrente = cAll;
@@ -203,7 +203,10 @@ namespace Raytracer2
                                                 // Offsets are N·(N/2 − i) for i = 1..N. With N = 4
                                                 // that gives 4, 0, −4 and −8, so the sample grid is
                                                 // not centered on the light.
-                                                if (cAll.IntersectionTest(info.Posizione, new Vector(pLuce.Posizione.x + VolumeLightingIterations * (VolumeLightingIterations / 2f - alfa), pLuce.Posizione.y + VolumeLightingIterations * (VolumeLightingIterations / 2f - beta), pLuce.Posizione.z + VolumeLightingIterations * (VolumeLightingIterations / 2f - delta))).DoesIntersect)
+                                                Vector campione = new Vector(pLuce.Posizione.x + VolumeLightingIterations * (VolumeLightingIterations / 2f - alfa), pLuce.Posizione.y + VolumeLightingIterations * (VolumeLightingIterations / 2f - beta), pLuce.Posizione.z + VolumeLightingIterations * (VolumeLightingIterations / 2f - delta));
+                                                penumbra = cAll.IntersectionTest(info.Posizione, campione - info.Posizione);
+                                                // As for hard shadows, only a hit between the point and the sample counts.
+                                                if (penumbra.DoesIntersect && Vector.Distanza(info.Posizione, campione) > Vector.Distanza(info.Posizione, penumbra.Posizione))
                                                 {
                                                     if (cAll != info.Corrente)
                                                     {
@@ -222,7 +225,7 @@ namespace Raytracer2
                                 //ombra semplice
                                 else
                                 {
-                                    penumbra = cAll.IntersectionTest(info.Posizione, pLuce.Posizione);
+                                    penumbra = cAll.IntersectionTest(info.Posizione, pLuce.Posizione - info.Posizione);
                                     if (penumbra.DoesIntersect && cAll != info.Corrente)
                                     {
                                         // The occluder counts only when its hit lies between the

@@ -15,11 +15,11 @@ namespace Raytracer2
             this.Material = Material;
             if (Material.bumpMapPath != null)
             {
-                this.Material.bumpMap = new System.Drawing.Bitmap(System.Drawing.Image.FromFile(this.Material.bumpMapPath));
+                using (System.Drawing.Image immagine = System.Drawing.Image.FromFile(this.Material.bumpMapPath)) this.Material.bumpMap = new System.Drawing.Bitmap(immagine);
             }
             if (Material.texturePath != null)
             {
-                this.Material.texture = new System.Drawing.Bitmap(System.Drawing.Image.FromFile(this.Material.texturePath));
+                using (System.Drawing.Image immagine = System.Drawing.Image.FromFile(this.Material.texturePath)) this.Material.texture = new System.Drawing.Bitmap(immagine);
             }
         }
         public override IntersectInfo IntersectionTest(Raytracer2.Vector from, Raytracer2.Vector to)
@@ -52,6 +52,8 @@ namespace Raytracer2
                 float y = (tuocol.x + tuocol.y + tuocol.z) * this.Material.TextureScaleY;
                 // These loops wrap the coordinates into the texture bounds for tiling; afterwards
                 // 0 ≤ x < Width and 0 ≤ y < Height.
+                x %= this.Material.texture.Width;
+                y %= this.Material.texture.Height;
                 while (x <= 0)
                 {
                     x += this.Material.texture.Width;
@@ -82,11 +84,11 @@ namespace Raytracer2
         {
             if (this.Material.bumpMapPath != null)
             {
-                this.Material.bumpMap = new System.Drawing.Bitmap(System.Drawing.Image.FromFile(this.Material.bumpMapPath));
+                using (System.Drawing.Image immagine = System.Drawing.Image.FromFile(this.Material.bumpMapPath)) this.Material.bumpMap = new System.Drawing.Bitmap(immagine);
             }
             if (this.Material.texturePath != null)
             {
-                this.Material.texture = new System.Drawing.Bitmap(System.Drawing.Image.FromFile(this.Material.texturePath));
+                using (System.Drawing.Image immagine = System.Drawing.Image.FromFile(this.Material.texturePath)) this.Material.texture = new System.Drawing.Bitmap(immagine);
             }
         }
     }

@@ -27,11 +27,11 @@ namespace Raytracer2
 			this.Material = Material;
             if (Material.bumpMapPath != null)
             {
-                this.Material.bumpMap = new Bitmap(System.Drawing.Image.FromFile(this.Material.bumpMapPath));
+                using (Image immagine = System.Drawing.Image.FromFile(this.Material.bumpMapPath)) this.Material.bumpMap = new Bitmap(immagine);
             }
             if (Material.texturePath != null)
             {
-                this.Material.texture = new Bitmap(System.Drawing.Image.FromFile(this.Material.texturePath));
+                using (Image immagine = System.Drawing.Image.FromFile(this.Material.texturePath)) this.Material.texture = new Bitmap(immagine);
             }
         }
 
@@ -74,7 +74,8 @@ namespace Raytracer2
 			}
 			else
 			{
-				dist = System.Math.Min(dist,distance1);
+				// The nearer root, unless it lies behind the origin, as for a ray that starts inside.
+				dist = distance1 < 0 ? dist : System.Math.Min(dist,distance1);
 			}
 			dist /= 2;
 			intersection.DoesIntersect=true;
@@ -103,7 +104,7 @@ namespace Raytracer2
 				}
 				u=u*this.Material.texture.Width;
 				v= this.Material.texture.Height*v;
-				if (u>0 && v>0)
+				if (u>0 && v>0 && u<this.Material.texture.Width && v<this.Material.texture.Height)
 				{
 					// Writes into the shared material, so lighting must follow this test for the
 					// same hit.
@@ -126,7 +127,7 @@ namespace Raytracer2
                 }
                 u = u * this.Material.bumpMap.Width;
                 v = this.Material.bumpMap.Height * v;
-                if (u > 0 && v > 0)
+                if (u > 0 && v > 0 && u < this.Material.bumpMap.Width && v < this.Material.bumpMap.Height)
                 {
                     float xb, yb, zb;
                     // R/30 − 1 gives −1..7.5 along the normal, while G and B over 128 minus 1 give
@@ -168,11 +169,11 @@ namespace Raytracer2
         {
             if (this.Material.bumpMapPath!=null)
             {
-                this.Material.bumpMap =new Bitmap(System.Drawing.Image.FromFile(this.Material.bumpMapPath));
+                using (Image immagine = System.Drawing.Image.FromFile(this.Material.bumpMapPath)) this.Material.bumpMap = new Bitmap(immagine);
             }
             if (this.Material.texturePath != null)
             {
-                this.Material.texture = new Bitmap(System.Drawing.Image.FromFile(this.Material.texturePath));
+                using (Image immagine = System.Drawing.Image.FromFile(this.Material.texturePath)) this.Material.texture = new Bitmap(immagine);
             }
         }
     }

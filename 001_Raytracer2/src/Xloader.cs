@@ -26,6 +26,7 @@ namespace Raytracer2
             text2 = "";
             StreamReader r1 = new StreamReader(fileName);
             text1 = r1.ReadToEnd();
+            r1.Close();
             StringReader r2 = new StringReader(text1);
             string lineA = "";
             string numero = "";
