@@ -211,19 +211,19 @@ namespace Raytracer2
               Vector ax = Vector.ProdottoVettoriale(Material.TextY, info.Posizione);
               Vector ay = Vector.ProdottoVettoriale(Material.TextX, info.Posizione);
 
-              float texAngle = ((ax.x + ax.y + ax.z) * Material.TextureScaleX);
+              float texAx = ((ax.x + ax.y + ax.z) * Material.TextureScaleX);
               float texAy = ((ay.x + ay.y + ay.z) * Material.TextureScaleY);
 
               // This wraps the coordinate into [0, Width). With Width 256, -10 becomes 246 and 300
               // becomes 44. 0 goes to 256 and then back to 0.
-              while (texAngle <= 0)
+              while (texAx <= 0)
               {
-                  texAngle = texAngle + Material.texture.Width;
+                  texAx = texAx + Material.texture.Width;
               }
 
-              while (texAngle >= Material.texture.Width)
+              while (texAx >= Material.texture.Width)
               {
-                  texAngle = texAngle - Material.texture.Width;
+                  texAx = texAx - Material.texture.Width;
               }
 
               while (texAy <= 0)
@@ -235,7 +235,7 @@ namespace Raytracer2
               {
                   texAy = texAy - Material.texture.Height;
               }
-              return new Color(Material.texture.GetPixel((int)texAngle, (int)texAy));
+              return new Color(Material.texture.GetPixel((int)texAx, (int)texAy));
           }
         public override string ToString()
         {

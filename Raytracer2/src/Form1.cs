@@ -180,7 +180,7 @@ namespace Raytracer2
 			this.totaleraggi =0;
 			Vector to;
 			Vector dirluce; // vettore luce raggio DEFINTIVO
-			Object3D cAll; //oggetto di punta
+			Object3D oggetto; //oggetto di punta
 			Object3D Corr =null; //Corr = oggetto corrente
 			int startx=0;
 			int starty=0;
@@ -208,11 +208,11 @@ namespace Raytracer2
 							NearestInfo.Posizione= new Vector(100000,100000,100000);
 							for(int i=0;i<listaOggetti.Length;i++)
 							{
-								cAll = listaOggetti[i];
-								info= cAll.IntersectionTest(pos,to);
+								oggetto = listaOggetti[i];
+								info= oggetto.IntersectionTest(pos,to);
 								if(info.DoesIntersect && info.Posizione.norma()<NearestInfo.Posizione.norma())
 								{
-									Corr=cAll;
+									Corr=oggetto;
 									NearestInfo = info;
 								}
 							}

@@ -30,7 +30,7 @@ namespace Raytracer2
         public Raytracer2.Color DiffuseLighting(Raytracer2.IntersectInfo info, Raytracer2.Light[] Lights, Raytracer2.Object3D[] listaOggetti, Raytracer2.Vector incidente)
         {
             //variabili utili
-            float a, b, c;
+            float rosso, verde, blu;
             // Returns the color seen along incidente at the hit in info. Reflected and refracted
             // colors come from recursive calls on a fresh LightManager, which only reads static
             // state.
@@ -39,12 +39,12 @@ namespace Raytracer2
             Color refractionraycolor = reflectionraycolor;
             // Read before the shadow and bounce tests. A texture lookup during this hit's
             // intersection test may already have replaced the material color.
-            a = info.Corrente.Material.Color.r;
-            b = info.Corrente.Material.Color.g;
-            c = info.Corrente.Material.Color.b;
+            rosso = info.Corrente.Material.Color.r;
+            verde = info.Corrente.Material.Color.g;
+            blu = info.Corrente.Material.Color.b;
             Vector Direzione;
-            float IletLight = 0;
-            float iterazione;
+            float intensitaLuce = 0;
+            float coseno;
             IntersectInfo penumbra;
 
             // CALCOLO DIFFUSA - Algoritmo di DIFFUSIONE LAMBERT 
@@ -58,18 +58,18 @@ namespace Raytracer2
                         Direzione = new Vector(piLuce.Posizione.x - info.Posizione.x, piLuce.Posizione.y - info.Posizione.y, piLuce.Posizione.z - info.Posizione.z).normalizzato();
                         // lambert: lavora con il coseno dell'angolo tra la direz. della luce e la normale
 						// il valore viene usato come "fattore di intensita’" della luce
-                        iterazione = Vector.ProdottoScalare(info.Normale, Direzione);
+                        coseno = Vector.ProdottoScalare(info.Normale, Direzione);
                         // Only lights on the front side of the surface add light.
-                        if (iterazione > 0)
+                        if (coseno > 0)
                         {
                             // se il materiale ha uno specular non a 0
                             if (info.Corrente.Material.Specular == true)
                             {
                                 // applicazione reale delle formule di phong sullo specular
-                                specular += (float)System.Math.Pow(iterazione, 80) * piLuce.Intensity;
+                                specular += (float)System.Math.Pow(coseno, 80) * piLuce.Intensity;
                             }
-                            // IletLight e l'intensita' della luce sull'ogg.
-                            IletLight += iterazione * piLuce.Intensity;
+                            // intensitaLuce e l'intensita' della luce sull'ogg.
+                            intensitaLuce += coseno * piLuce.Intensity;
                         }
                     }
                 }
@@ -78,7 +78,7 @@ namespace Raytracer2
             {
                 // Non-illuminable surfaces get full intensity whatever the lights. Shadows below
                 // can still reduce it, and Ambient is still added.
-                IletLight = 1;
+                intensitaLuce = 1;
             }
             // vettore del raggio riflesso / rifratto
             Vector RiflVect = null;
@@ -100,12 +100,12 @@ namespace Raytracer2
 				// per il piu' vicino si richiama ricorsivamente il metodo per i nuovi valori di lighting
                 for (int ibis = 0; ibis < listaOggetti.Length; ibis++)
                 {
-                    Object3D cAll = listaOggetti[ibis];
+                    Object3D oggetto = listaOggetti[ibis];
                     // The object just hit is skipped so the bounce ray does not find its own start
                     // point. An object therefore never reflects itself.
-                    if (cAll != info.Corrente)
+                    if (oggetto != info.Corrente)
                     {
-                        tmp = cAll.IntersectionTest(info.Posizione, RiflVect);
+                        tmp = oggetto.IntersectionTest(info.Posizione, RiflVect);
                         if (tmp.DoesIntersect && Vector.Distanza(info.Posizione, tmp.Posizione) < Vector.Distanza(info.Posizione, distCorr))
                         {
                             NearestReflection = tmp;
@@ -153,14 +153,14 @@ namespace Raytracer2
                 RiflVect = n * (incidente.normalizzato()) - ((cosAngRifrazione - n * cosangIncid) * info.Normale);
                 for (int k = 0; k < listaOggetti.Length; k++)
                 {
-                    Object3D cAll = listaOggetti[k];
-                    if (cAll != info.Corrente)
+                    Object3D oggetto = listaOggetti[k];
+                    if (oggetto != info.Corrente)
                     {
-                        tmp = cAll.IntersectionTest(info.Posizione, RiflVect);
+                        tmp = oggetto.IntersectionTest(info.Posizione, RiflVect);
                         if (tmp.DoesIntersect && Vector.Distanza(info.Posizione, tmp.Posizione) < Vector.Distanza(info.Posizione, distCorr))
                         {
                             distCorr = tmp.Posizione;
-                            NearestRefraction.Corrente = cAll;
+                            NearestRefraction.Corrente = oggetto;
                             NearestRefraction.Posizione = tmp.Posizione;
                             NearestRefraction.Normale = tmp.Normale;
                         }
@@ -187,9 +187,9 @@ namespace Raytracer2
                     {
                         for (int i = 0; i < listaOggetti.Length; i++)
                         {
-                            Object3D cAll = listaOggetti[i];
+                            Object3D oggetto = listaOggetti[i];
                             // Only objects with Illuminable materials cast shadows.
-                            if (cAll.Material.Illuminable)
+                            if (oggetto.Material.Illuminable)
                             {
                                 //ombra progressiva
                                 if (pLuce.OmbreProgressive)
@@ -204,17 +204,17 @@ namespace Raytracer2
                                                 // that gives 4, 0, −4 and −8, so the sample grid is
                                                 // not centered on the light.
                                                 Vector campione = new Vector(pLuce.Posizione.x + VolumeLightingIterations * (VolumeLightingIterations / 2f - alfa), pLuce.Posizione.y + VolumeLightingIterations * (VolumeLightingIterations / 2f - beta), pLuce.Posizione.z + VolumeLightingIterations * (VolumeLightingIterations / 2f - delta));
-                                                penumbra = cAll.IntersectionTest(info.Posizione, campione - info.Posizione);
+                                                penumbra = oggetto.IntersectionTest(info.Posizione, campione - info.Posizione);
                                                 // As for hard shadows, only a hit between the point and the sample counts.
                                                 if (penumbra.DoesIntersect && Vector.Distanza(info.Posizione, campione) > Vector.Distanza(info.Posizione, penumbra.Posizione))
                                                 {
-                                                    if (cAll != info.Corrente)
+                                                    if (oggetto != info.Corrente)
                                                     {
                                                         // Each blocked sample divides all accumulated light,
                                                         // from every light, by 1 + 1.8/N³. With N = 4 that
                                                         // is 1.028 per sample, and all 64 blocked divide by
                                                         // about 5.9.
-                                                        IletLight /= (1f + 1.8f / VolumeLightingIterations / VolumeLightingIterations / VolumeLightingIterations);
+                                                        intensitaLuce /= (1f + 1.8f / VolumeLightingIterations / VolumeLightingIterations / VolumeLightingIterations);
                                                         specular = 0;
                                                     }
                                                 }
@@ -225,14 +225,14 @@ namespace Raytracer2
                                 //ombra semplice
                                 else
                                 {
-                                    penumbra = cAll.IntersectionTest(info.Posizione, pLuce.Posizione - info.Posizione);
-                                    if (penumbra.DoesIntersect && cAll != info.Corrente)
+                                    penumbra = oggetto.IntersectionTest(info.Posizione, pLuce.Posizione - info.Posizione);
+                                    if (penumbra.DoesIntersect && oggetto != info.Corrente)
                                     {
                                         // The occluder counts only when its hit lies between the
                                         // point and the light.
                                         if (Vector.Distanza(info.Posizione, pLuce.Posizione) > Vector.Distanza(info.Posizione, penumbra.Posizione))
                                         {
-                                            IletLight *= 0.5f;
+                                            intensitaLuce *= 0.5f;
                                             specular = 0;
                                             // Stops checking objects for this light, so each light
                                             // halves the intensity at most once.
@@ -247,18 +247,18 @@ namespace Raytracer2
             }
 
             // Added after the shadow dimming, so shadowed points never go fully black.
-            IletLight += LightManager.Ambient;
+            intensitaLuce += LightManager.Ambient;
             // The local share is 1 − reflection − refraction. For example, 0.3 and 0.2 leave 0.5
             // for direct light; levels summing above 1 make it negative.
-            a = a * IletLight * (1 - info.Corrente.Material.ReflectionLevel - info.Corrente.Material.RefractionLevel) + reflectionraycolor.r * info.Corrente.Material.ReflectionLevel + refractionraycolor.r * info.Corrente.Material.RefractionLevel;
-            b = b * IletLight * (1 - info.Corrente.Material.ReflectionLevel - info.Corrente.Material.RefractionLevel) + reflectionraycolor.g * info.Corrente.Material.ReflectionLevel + refractionraycolor.g * info.Corrente.Material.RefractionLevel;
-            c = c * IletLight * (1 - info.Corrente.Material.ReflectionLevel - info.Corrente.Material.RefractionLevel) + reflectionraycolor.b * info.Corrente.Material.ReflectionLevel + refractionraycolor.b * info.Corrente.Material.RefractionLevel;
+            rosso = rosso * intensitaLuce * (1 - info.Corrente.Material.ReflectionLevel - info.Corrente.Material.RefractionLevel) + reflectionraycolor.r * info.Corrente.Material.ReflectionLevel + refractionraycolor.r * info.Corrente.Material.RefractionLevel;
+            verde = verde * intensitaLuce * (1 - info.Corrente.Material.ReflectionLevel - info.Corrente.Material.RefractionLevel) + reflectionraycolor.g * info.Corrente.Material.ReflectionLevel + refractionraycolor.g * info.Corrente.Material.RefractionLevel;
+            blu = blu * intensitaLuce * (1 - info.Corrente.Material.ReflectionLevel - info.Corrente.Material.RefractionLevel) + reflectionraycolor.b * info.Corrente.Material.ReflectionLevel + refractionraycolor.b * info.Corrente.Material.RefractionLevel;
             // Specular is added equally to all channels and ignores the weights, so highlights are
             // white.
-            a += specular;
-            b += specular;
-            c += specular;
-            Color ReturnCol = new Color(a, b, c);
+            rosso += specular;
+            verde += specular;
+            blu += specular;
+            Color ReturnCol = new Color(rosso, verde, blu);
             return ReturnCol;
         }
     }

@@ -46,10 +46,10 @@ namespace Raytracer2
             intersection.Corrente = this;
             if (this.Material.texture != null)
             {
-                Vector nostro = Vector.ProdottoVettoriale(this.Material.TextY, intersection.Posizione);
-                Vector tuocol = Vector.ProdottoVettoriale(this.Material.TextX, intersection.Posizione);
-                float x = (nostro.x + nostro.y + nostro.z) * this.Material.TextureScaleX;
-                float y = (tuocol.x + tuocol.y + tuocol.z) * this.Material.TextureScaleY;
+                Vector ax = Vector.ProdottoVettoriale(this.Material.TextY, intersection.Posizione);
+                Vector ay = Vector.ProdottoVettoriale(this.Material.TextX, intersection.Posizione);
+                float x = (ax.x + ax.y + ax.z) * this.Material.TextureScaleX;
+                float y = (ay.x + ay.y + ay.z) * this.Material.TextureScaleY;
                 // These loops wrap the coordinates into the texture bounds for tiling; afterwards
                 // 0 ≤ x < Width and 0 ≤ y < Height.
                 x %= this.Material.texture.Width;

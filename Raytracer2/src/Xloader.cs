@@ -29,7 +29,7 @@ namespace Raytracer2
             r1.Close();
             StringReader r2 = new StringReader(text1);
             string lineA = "";
-            string numero = "";
+            string fineRiga = "";
             int conta = 0;
             bool leggi = false;
             bool letturavertici = false;
@@ -49,23 +49,23 @@ namespace Raytracer2
                 // Lines of two characters or fewer are dropped.
                 if (lineA.Length > 2)
                 {
-                    numero = lineA.Substring(lineA.Length - 2, 2);
+                    fineRiga = lineA.Substring(lineA.Length - 2, 2);
                     if (leggi)
                     {
                         text2 = text2 + lineA + "\r\n";
                         // ";;" closes the vertex list. The next line read is the face count,
                         // appended by the block below.
-                        if (numero == ";;")
+                        if (fineRiga == ";;")
                         {
                             leggi = false;
                             letturavertici = true;
-                            numero = " "; //per evitare il loop infinito
+                            fineRiga = " "; //per evitare il loop infinito
                             lineA = r2.ReadLine();
                         }
                     }
                     if (letturavertici)
                     {
-                        if (numero == ";;")
+                        if (fineRiga == ";;")
                         {
                             leggi = false;
                             letturavertici = false;

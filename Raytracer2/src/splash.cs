@@ -66,12 +66,12 @@ namespace RayTracer2
         /// <summary>
         /// Lets the first tick pass so the splash stays up for two 200 ms intervals, about 400 ms.
         /// </summary>
-        private bool sale = true;
+        private bool primoTick = true;
         private void timer1_Tick(object sender, System.EventArgs e)
         {
-            if (sale)
+            if (primoTick)
             {
-                sale = false;
+                primoTick = false;
                 return;
             }
             // Closes on the second tick.
