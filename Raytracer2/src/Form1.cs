@@ -4,7 +4,6 @@ namespace Raytracer2
     using System.Windows.Forms;
 	using System.Drawing;
     using System.ComponentModel;
-    using System.Runtime.CompilerServices;
 	/// <summary>
 	/// Summary description for Form1.
 	/// </summary>
@@ -179,15 +178,12 @@ namespace Raytracer2
 			Vector pos = new Vector(0.0f,0.0f,0.0f);
 			this.totaleraggi =0;
 			Vector to;
-			Vector dirluce; // vettore luce raggio DEFINTIVO
 			Object3D oggetto; //oggetto di punta
 			Object3D Corr =null; //Corr = oggetto corrente
-			int startx=0;
-			int starty=0;
 			Renderimage = new System.Drawing.Bitmap(this.Width+10,this.Height+10);
-			for(int y=starty;y<this.Height;y++)
+			for(int y=0;y<this.Height;y++)
 			{
-				for(int x=startx;x<=this.Width;x++)
+				for(int x=0;x<=this.Width;x++)
 				{
 					color = new Color(0,0,0);
 					// Samples a (2A+1)² grid at half-pixel steps: A = 1 gives 9 rays, and A = 0
@@ -218,10 +214,7 @@ namespace Raytracer2
 							}
 							if(Corr!=null)
 							{
-								
-								dirluce=to-pos;
-								
-								color +=Chiamaluce.DiffuseLighting(NearestInfo,listaLuci,listaOggetti, dirluce);
+								color +=Chiamaluce.DiffuseLighting(NearestInfo,listaLuci,listaOggetti, to-pos);
 							}
 							else
 							{

@@ -117,8 +117,7 @@ namespace Raytracer2
                 if (NearestReflection.Corrente != null)
                 {
                     RiflVect.Nreflections++;
-                    LightManager incContatore = new LightManager();
-                    reflectionraycolor = incContatore.DiffuseLighting(NearestReflection, Lights, listaOggetti, RiflVect);
+                    reflectionraycolor = new LightManager().DiffuseLighting(NearestReflection, Lights, listaOggetti, RiflVect);
                 }
                 else
                 { reflectionraycolor = LightManager.BackGroundcolor; }
@@ -169,8 +168,7 @@ namespace Raytracer2
                 if (NearestRefraction.Corrente != null)
                 {
                     RiflVect.Nreflections++;
-                    LightManager incContatore = new LightManager();
-                    refractionraycolor = incContatore.DiffuseLighting(NearestRefraction, Lights, listaOggetti, RiflVect);
+                    refractionraycolor = new LightManager().DiffuseLighting(NearestRefraction, Lights, listaOggetti, RiflVect);
                 }
                 else
                 {
@@ -258,8 +256,7 @@ namespace Raytracer2
             rosso += specular;
             verde += specular;
             blu += specular;
-            Color ReturnCol = new Color(rosso, verde, blu);
-            return ReturnCol;
+            return new Color(rosso, verde, blu);
         }
     }
 }

@@ -59,8 +59,8 @@ namespace Raytracer2
 				return intersection;
 			}
 			float rootdiscrim = (float)System.Math.Sqrt(discrim);
-			dist =(float)( - q + rootdiscrim);
-			distance1 = (float)(-q - rootdiscrim);
+			dist = -q + rootdiscrim;
+			distance1 = -q - rootdiscrim;
 			// Both roots behind the origin mean a miss.
 			if (dist<0 && distance1<0)
 			{
@@ -139,8 +139,7 @@ namespace Raytracer2
                     Raytracer2.Vector nz = intersection.Normale.normalizzato();
                     // Fixed reference vector used to build a tangent frame perpendicular to the
                     // normal.
-                    Raytracer2.Vector Rifv = new Vector(0.33f, -1, 0.33f);
-                    Rifv = Rifv.normalizzato() ;
+                    Raytracer2.Vector Rifv = new Vector(0.33f, -1, 0.33f).normalizzato();
 
                     Raytracer2.Vector bn = Vector.ProdottoVettoriale(Rifv, nz);
                     Raytracer2.Vector v3 = Vector.ProdottoVettoriale(nz, bn);
@@ -151,8 +150,7 @@ namespace Raytracer2
                     Raytracer2.Vector normalePerturbata = new Vector(    (xb * nz.x) + (yb * bn.x) + (zb * v3.x),
                                                                         (xb * nz.y) + (yb * bn.y) + (zb * v3.y),
                                                                         (xb * nz.z) + (yb * bn.z) + (zb * v3.z)   );
-                    intersection.Normale = normalePerturbata;
-                    intersection.Normale = intersection.Normale.normalizzato();
+                    intersection.Normale = normalePerturbata.normalizzato();
                 }
             }
             return intersection;

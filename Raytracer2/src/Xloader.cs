@@ -125,12 +125,10 @@ namespace Raytracer2
             }
             StringReader r3 = new StringReader(riga2);
             int lung = Int32.Parse(r3.ReadLine());
-            Vector[] listavert;
-            listavert = new Vector[lung];
+            Vector[] listavert = new Vector[lung];
             for (int a = 0; a < lung; a++)
             {
-                string riga3 = r3.ReadLine();
-                listavert[a] = listavertici[int.Parse(riga3)];
+                listavert[a] = listavertici[int.Parse(r3.ReadLine())];
             }
             return new Polygon3D(listavert, new Material());
         }
@@ -211,7 +209,6 @@ namespace Raytracer2
                     }
                 }
             }
-            a = false; b = false;
         }
     
         }
